@@ -1,0 +1,7 @@
+namespace System.ComponentModel.Design
+{
+    public interface IExtenderListService
+    {
+        IExtenderProvider[] GetExtenderProviders();
+    }
+}

@@ -1,0 +1,367 @@
+using System;
+using Agilent.TMFramework.ComponentModel.Services.Utility;
+using System.Xml;
+using System.Collections.Specialized;
+using System.Collections;
+using System.ComponentModel;
+using System.Configuration;
+using System.IO;
+
+namespace Agilent.TMFramework.ComponentModel.Services.Data
+{
+	public class ConfigurationDataAppConfigFileAdapter: ConfigurationDataAdapter
+	{
+		public ConfigurationDataAppConfigFileAdapter(){}
+
+		public override object GetData(string key, Type type)
+		{
+			if (key.IndexOf('/')==-1) {return null;}
+			object result = null;
+			string sectionName = String.Empty;
+
+			//get data from appSettings
+			const string appSettingKey = "appSettings/";
+			const int appSettingKeyLen = 12;
+			if (key.StartsWith(appSettingKey))
+			{
+				key = key.Remove(0,appSettingKeyLen);
+				try
+				{
+					AppSettingsReader appSettingReader = new AppSettingsReader();
+					result = appSettingReader.GetValue(key,type);
+				}
+				catch(InvalidOperationException)
+				{
+					result = null;
+				}
+				return result;
+			}
+
+			// When there is no cunstom config file, returns null.
+			if (File.Exists(AppConfigFile) == false)
+			{
+				return null;
+			}
+
+			// get the custom section name list
+			// get data from other sections.
+			ArrayList customSectionList = CustomSection(AppConfigFile);
+			string sectionKey = String.Empty;
+			string customSectionName;
+			foreach (object tmpCustomSectionName in customSectionList)
+			{
+				customSectionName = (string)tmpCustomSectionName;
+
+				// Since it is based on Agilent policy, it does not deal with the case of equal of two custom section name pattern.
+				if (key.StartsWith(customSectionName))
+				{
+					sectionKey = customSectionName;
+					break;
+				}
+			}
+
+			// invalid key case
+			if (sectionKey.Length == 0){return null;}
+
+			// get the section object
+			object sectionObj= ConfigurationSettings.GetConfig(sectionKey);
+			if (sectionObj == null) {return null;}
+
+			// eliminate sectionkey from keyname.
+			string valueKey = key.Remove(0,(sectionKey.Length + 1));
+			
+			// get the value from section object
+			if (sectionObj is NameValueCollection)
+			{
+				NameValueCollection obj = (NameValueCollection)sectionObj;
+				result = obj.Get(valueKey);
+			}
+			else if (sectionObj is IDictionary)
+			{
+				result = GetDictionaryValue((IDictionary)sectionObj, valueKey);
+			}
+
+
+			// check the returning type.
+			// if type is same, then return,
+			// otherwise convert the result value and return the converted value.
+			if (result != null && result.GetType() != type)
+			{
+				TypeConverter converter = TypeDescriptor.GetConverter(result);
+				if (converter != null && converter.CanConvertTo(type))
+				{
+					result = converter.ConvertTo(result, type);
+				}
+			}
+			return result;
+		}
+		public override object ListData(string sectionName)
+		{
+			NameValueCollection tmpCollection = new NameValueCollection();
+			string prefString = string.Empty;
+			string AppConfigFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+
+			if (File.Exists(AppConfigFile) == false)
+			{
+				return tmpCollection;
+			}
+			ArrayList customSectionNames = CustomSection(AppConfigFile);
+			XmlDocument document = new XmlDocument();
+			document.Load(AppConfigFile);
+			
+			// top level is configuration tag. third child is first tag
+			XmlNode tmpNode = document.DocumentElement.SelectSingleNode("//configuration").FirstChild;
+
+			// add non-custom config section data to namevalue collection
+			OutputChild(tmpNode,ref tmpCollection,ref customSectionNames,ref prefString);
+
+			ListAll(tmpCollection,customSectionNames);
+
+			ListFilter(tmpCollection,sectionName);
+			
+			return tmpCollection;
+		}
+
+		public override void SetData(string key, object valueOfKey)
+		{
+			throw new System.InvalidOperationException("This adapter does not support writing to application configuration file.");
+		}
+		public override void Flush() {}
+		public override void Refresh() {}
+
+		// properties
+		[Browsable(false)]
+		public override bool IsReadOnly {get {return true;}}
+
+		[Browsable(false)]
+		public string AppConfigFile
+		{
+			get {return AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;}
+		}
+
+		private object GetDictionaryValue(IDictionary dictionary,string valueKey)
+		{
+			if (valueKey.IndexOf('/') > 0)
+			{
+				string currentKey = valueKey.Substring(0,valueKey.IndexOf('/'));
+				valueKey = valueKey.Remove(0,(currentKey.Length + 1));
+				IDictionary childDictionary = dictionary[currentKey] as IDictionary;
+				if (childDictionary == null) {return null;}
+				return GetDictionaryValue(childDictionary,valueKey);
+			}
+			else
+			{
+				return dictionary[valueKey];
+			}
+		}
+		private ArrayList CustomSection(string appFileName)
+		{
+			ArrayList CustomSectionNames = new ArrayList();
+			string sectionGroupName = string.Empty;
+
+			XmlTextReader tr = new XmlTextReader(appFileName);
+			tr.WhitespaceHandling = WhitespaceHandling.None;
+			while(tr.Read())
+			{
+				switch(tr.Name)
+				{
+					case "section" :
+						if (tr.Depth.Equals(2))
+						{
+							CustomSectionNames.Add(tr.GetAttribute("name"));
+
+						}
+						else
+						{
+							CustomSectionNames.Add(sectionGroupName + tr.GetAttribute("name"));
+						}
+						break;
+					case "sectionGroup":
+						string gname = tr.GetAttribute("name");
+						if  (gname != null  &&  gname.Length > 0)
+						{
+							sectionGroupName = sectionGroupName + gname + "/";
+						}
+						else
+						{
+							sectionGroupName = sectionGroupName.Substring(0,sectionGroupName.TrimEnd('/').LastIndexOf('/') + 1);
+						}
+						break;
+				}
+			}
+			return CustomSectionNames;
+		}
+		private void OutputChild(
+			XmlNode nodeChild, ref NameValueCollection dataList,
+			ref ArrayList CustomSectionNames, ref string sectionGName)
+		{
+			// not output for comments and custorm made sections and
+			// "appSettings" and comment tag
+			// elements which have no child or have inner value( texts ) can output
+			if (!ExcludeNameCheck(ref nodeChild, ref CustomSectionNames))
+			{
+				// add to dataList elements without child elements
+				if (nodeChild.HasChildNodes==false)
+				{
+					dataList.Add(sectionGName + nodeChild.Name, nodeChild.Value);
+				}
+					// process child node( call this method recursive way )
+				else  
+				{
+					sectionGName = sectionGName + nodeChild.Name + "/";
+					OutputChild(nodeChild.FirstChild, ref dataList,ref CustomSectionNames,ref sectionGName);
+				}
+			}
+			
+			AddAttribute(ref nodeChild, ref dataList,ref sectionGName);
+			int LastIndexOfslash;
+			if (nodeChild.NextSibling == null)
+			{
+				if (sectionGName.Equals(string.Empty))
+				{
+					return;
+				}
+				if (sectionGName[sectionGName.Length-1].Equals('/'))
+				{
+					sectionGName = sectionGName.Remove(sectionGName.Length-1,1);
+				}
+				LastIndexOfslash = sectionGName.LastIndexOf('/');
+				if (LastIndexOfslash >= 1)
+				{
+					sectionGName = sectionGName.Remove(LastIndexOfslash +1,(sectionGName.Length - LastIndexOfslash-1));
+				}
+				else
+				{
+					sectionGName =string.Empty;
+				}
+				return;
+			}
+			XmlNode nextSNode = nodeChild.NextSibling;
+			OutputChild(nextSNode, ref dataList,ref CustomSectionNames,ref sectionGName);
+		}
+		private void AddAttribute( ref XmlTextReader tr,
+			ref NameValueCollection dataList,ref string sectionGName)
+		{
+			string attriTarget = string.Concat(sectionGName , tr.GetAttribute("name"));
+
+			if (tr.HasAttributes)
+			{
+				tr.MoveToFirstAttribute();
+				while(tr.MoveToNextAttribute() && !tr.Name.Equals("name"))
+				{
+					dataList.Add(attriTarget+"/@"+tr.Name,tr.Value);
+				}
+			}		
+		}
+		private void AddAttribute( ref XmlNode node,
+			ref NameValueCollection dataList,ref string sectionGName)
+		{
+			if (node.Attributes == null)
+			{
+				return;
+			}
+			if (sectionGName.Equals(string.Empty))
+			{
+				return;
+			}
+			XmlAttributeCollection attriCol = node.Attributes;
+			string attriTarget = string.Concat(sectionGName , node.Name);
+
+			for (int i=0; i<attriCol.Count; i++)
+			{
+				dataList.Add(attriTarget+"/@"+ attriCol[i].Name,attriCol[i].Value);
+			}
+		}
+		private bool ExcludeNameCheck(
+			ref XmlNode xname, ref ArrayList CustomSectionNames)
+		{
+			string namestr;
+			string xnodeName = xname.Name;
+			//For Whitespace Similarity Bug :Eliminate WS and CR option of XmlNodeType
+			if (xname.NodeType.Equals(XmlNodeType.EndElement)||xname.NodeType.Equals(XmlNodeType.Comment))
+				return true;
+			//If There is a subnode of CustomSection node in Configuration, return True
+			foreach(string name in CustomSectionNames)
+			{
+				namestr = name;
+
+				if ( namestr.StartsWith( xnodeName) )
+				{
+					return true;
+				}
+			}
+
+			string[] danjungNames = new string[]{"appSettings","configSections"};
+
+			foreach (string danjungName in danjungNames )
+			{
+				if (xnodeName.Equals(danjungName))
+					return true;
+			}
+
+			return false;
+		}
+
+		private void ListAll( NameValueCollection result,
+			ArrayList customSectionNames )
+		{
+			object sectionObj;
+			NameValueCollection nameValueCollection = new NameValueCollection();
+			customSectionNames.Add("appSettings");
+
+			for (int i=0; i < customSectionNames.Count; i++)
+			{
+				sectionObj = ConfigurationSettings.GetConfig( (string)customSectionNames[i]);
+				if (sectionObj is NameValueCollection)
+				{
+					nameValueCollection = (NameValueCollection)sectionObj;
+
+					for (int j=0; j < nameValueCollection.Count ; j++)
+					{
+						string namestr = customSectionNames[i]+"/" + nameValueCollection.GetKey(j);
+						result.Add(namestr, nameValueCollection.Get(j) );
+					}
+				}
+				if (sectionObj is IDictionary)
+				{
+					ListDictionary(result,(IDictionary)sectionObj, (string)customSectionNames[i]);
+				}
+			}
+			customSectionNames.Remove("appSettings");
+		}
+
+		private void ListDictionary(NameValueCollection result,IDictionary dictionary,string dictionaryKey)
+		{
+			foreach (DictionaryEntry entry in dictionary)
+			{
+				string key = dictionaryKey + '/' + entry.Key;
+				if (entry.Value is IDictionary)
+				{
+					ListDictionary(result, (IDictionary)entry.Value,key);
+				}
+				else if (entry.Value is string)
+				{
+					result.Add(key, (string)entry.Value);
+				}
+			}
+		}
+
+		private void ListFilter(NameValueCollection result ,string filter)
+		{
+			if (filter==null || filter== string.Empty) {return;}
+
+			ArrayList keyToRemove = new ArrayList();
+			foreach (string key in result)
+			{
+				if (key.StartsWith(filter) == false)
+				{
+					keyToRemove.Add(key);
+				}
+			}
+			foreach(string key in keyToRemove)
+			{
+				result.Remove(key);
+			}
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace Agilent.TMFramework.ComponentModel.Services.Data
+{
+    public delegate void ConfigurationDataChangeEventHandler(object sender, ConfigurationDataChangeEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace System.ComponentModel.Design
+{
+    public delegate object ServiceCreatorCallback(IServiceContainer container, Type serviceType);
+}

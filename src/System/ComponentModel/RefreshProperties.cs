@@ -1,0 +1,9 @@
+namespace System.ComponentModel
+{
+    public enum RefreshProperties
+    {
+        None = 0,
+        All = 1,
+        Repaint = 2
+    }
+}

@@ -1,0 +1,10 @@
+namespace System.ComponentModel
+{
+    public enum ToolboxItemFilterType
+    {
+        Allow, 
+        Custom, 
+        Prevent, 
+        Require
+    } 
+}

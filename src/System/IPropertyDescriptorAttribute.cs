@@ -1,0 +1,9 @@
+using System.ComponentModel;
+
+namespace System
+{
+	public interface IPropertyDescriptorAttribute
+    {
+		AttributeCollection Attributes { get; }
+    }
+}

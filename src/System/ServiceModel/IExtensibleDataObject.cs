@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace System.Runtime.Serialization
+{
+    public interface IExtensibleDataObject
+    {
+        ExtensionDataObject ExtensionData { get; set; }
+    }
+}

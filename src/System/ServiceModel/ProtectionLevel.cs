@@ -1,0 +1,9 @@
+namespace System.ServiceModel
+{
+    public enum ProtectionLevel
+    {
+        None = 0, 
+        Sign = 1, 
+        EncryptAndSign = 2, 
+    }
+}
