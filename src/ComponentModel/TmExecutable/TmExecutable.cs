@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Agilent.TMFramework.ComponentModel.Trace;
 using Agilent.TMFramework.ComponentModel.Utility;
 using Agilent.TMFramework.ComponentModel.Exceptions;
 using Agilent.TMFramework.ComponentModel.StateMachine;
@@ -426,26 +425,26 @@ namespace Agilent.TMFramework.ComponentModel
 
                 states[(int)TmExecutableState.Settingup].AddDirectTransition((int)TmExecutableState.Pausing);
                 states[(int)TmExecutableState.Settingup].AddDirectTransition((int)TmExecutableState.Stopping);
-                states[(int)TmExecutableState.Preparing].AddDirectTransition((int)TmExecutableState.Pausing);
+                states[(int)TmExecutableState.Settingup].AddDirectTransition((int)TmExecutableState.Pausing);
                 states[(int)TmExecutableState.Cleaningup].AddDirectTransition((int)TmExecutableState.Pausing);
-                states[(int)TmExecutableState.Prepared].AddDirectTransition((int)TmExecutableState.Pausing);
+                states[(int)TmExecutableState.Setup].AddDirectTransition((int)TmExecutableState.Pausing);
 
-                states[(int)TmExecutableState.Passive].RemoveTransition((int)TmExecutableState.Settingup);
-                states[(int)TmExecutableState.Passive].RemoveTransition((int)TmExecutableState.Running);
+                states[(int)TmExecutableState.Cleanedup].RemoveTransition((int)TmExecutableState.Settingup);
+                states[(int)TmExecutableState.Cleanedup].RemoveTransition((int)TmExecutableState.Running);
 
-                states[(int)TmExecutableState.Passive].AddTransitionState(new TransitionPath((int)TmExecutableState.Settingup, new string[] { "ClearOutcome" }, typeof(TmExecutable)));
-                states[(int)TmExecutableState.Passive].AddTransitionState(new TransitionPath((int)TmExecutableState.Running, new string[] { "ClearOutcome", "Setup" }, typeof(TmExecutable)));
+                states[(int)TmExecutableState.Cleanedup].AddTransitionState(new TransitionPath((int)TmExecutableState.Settingup, new string[] { "ClearOutcome" }, typeof(TmExecutable)));
+                states[(int)TmExecutableState.Cleanedup].AddTransitionState(new TransitionPath((int)TmExecutableState.Running, new string[] { "ClearOutcome", "Setup" }, typeof(TmExecutable)));
 
                 State oldState = states[(int)TmExecutableState.Running];
                 oldState.AddDirectTransition((int)TmExecutableState.Stopping);
                 oldState.AddDirectTransition((int)TmExecutableState.Stopped);
                 oldState.RemoveTransition((int)TmExecutableState.Running);
                 oldState.RemoveTransition((int)TmExecutableState.Cleaningup);
-                oldState.RemoveTransition((int)TmExecutableState.Disposed);
+                oldState.RemoveTransition((int)TmExecutableState.Disposing);
                 oldState.RemoveTransition((int)TmExecutableState.Settingup);
-                oldState.RemoveTransition((int)TmExecutableState.Prepared);
+                oldState.RemoveTransition((int)TmExecutableState.Setup);
 
-                oldState.AddTransitionState(new TransitionPath((int)TmExecutableState.Prepared, new string[] { "PublishResult" }, typeof(TmExecutable)));
+                oldState.AddTransitionState(new TransitionPath((int)TmExecutableState.Setup, new string[] { "PublishResult" }, typeof(TmExecutable)));
 
                 oldState.AddDirectTransition((int)TmExecutableState.Pausing);
 

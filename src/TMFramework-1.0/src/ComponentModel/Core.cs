@@ -7,6 +7,7 @@ using System.Diagnostics;
 using Agilent.TMFramework.ComponentModel.Utility;
 using Agilent.TMFramework.ComponentModel.Exceptions;
 using Agilent.TMFramework.ComponentModel.Services.Data;
+using Agilent.TMFramework.ComponentModel.Services.Runtime;
 using System.Resources;
 using System.Globalization;
 
@@ -132,6 +133,7 @@ namespace Agilent.TMFramework.ComponentModel
 			if (!m_delayServiceCreation) 
 			{
 				CreateService(typeof(ConfigurationDataManager));
+				CreateService(typeof(PauseManager));
 			}
 		}
 
@@ -145,6 +147,11 @@ namespace Agilent.TMFramework.ComponentModel
 					ConfigurationDataManager cdMgr = new ConfigurationDataManager(this);
 					cdMgr.Adapters.Add(new ConfigurationDataAppConfigFileAdapter(),"AppConfigAdapter");
 					return cdMgr;
+				}
+				if (type == typeof(PauseManager) ||
+					type == typeof(IPauseService))
+				{
+					return new PauseManager(this);
 				}
 			}
 			catch(Exception ex)
