@@ -39,6 +39,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         protected AdapterCollection(System.IServiceProvider serviceProvider)
         {
             sites = new System.Collections.Hashtable();
+            components = new AdapterComponentCollection(this);
             m_provider = serviceProvider;
         }
 

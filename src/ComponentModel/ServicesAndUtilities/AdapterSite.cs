@@ -76,7 +76,9 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 				{
 					return;
 				}
+				m_host.Sites.Remove(m_name);
 				m_name = value;
+				m_host.Sites[m_name] = this;
 			}
 		}
 

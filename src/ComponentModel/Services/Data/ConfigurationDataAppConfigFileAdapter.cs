@@ -87,10 +87,10 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			// otherwise convert the result value and return the converted value.
 			if (result != null && result.GetType() != type)
 			{
-				TypeConverter converter = TypeDescriptor.GetConverter(result);
-				if (converter != null && converter.CanConvertTo(type))
+				TypeConverter converter = TypeDescriptor.GetConverter(type);
+				if (converter != null && converter.CanConvertFrom(result.GetType()))
 				{
-					result = converter.ConvertTo(result, type);
+					result = converter.ConvertFrom(result);
 				}
 			}
 			return result;

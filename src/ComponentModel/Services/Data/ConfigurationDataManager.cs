@@ -179,6 +179,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		private void Initialize()
 		{
 			m_adapters = new ConfigurationDataAdapterCollection(ServiceContainer);
+			m_adapters.Add(new InMemoryAdapter());
 
 			if (ServiceContainer != null) 
 			{

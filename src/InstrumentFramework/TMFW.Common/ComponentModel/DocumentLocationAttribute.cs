@@ -14,7 +14,7 @@ namespace Agilent.TMDeveloper.ComponentModel
         public DocumentLocationAttribute(params string[] urlLocations)
         {
             var newVals = new List<string>(urlLocations);
-            newVals.Remove(string.Empty);
+            newVals.RemoveAll(val => val == string.Empty);
 
             m_vals = newVals.ToArray();
         }

@@ -14,7 +14,7 @@ namespace Agilent.TMDeveloper.ComponentModel
         public KeywordsAttribute(params string[] vals)
         {
             var newVals = new List<string>(vals);
-            newVals.Remove(string.Empty);
+            newVals.RemoveAll(val => val == string.Empty);
 
             m_vals = newVals.ToArray();
         }
