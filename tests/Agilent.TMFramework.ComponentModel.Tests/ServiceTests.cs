@@ -58,6 +58,8 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 
 			services.RemoveService(typeof(IList));
 			Assert.Null(services.GetService(typeof(IList)));
+			new BaseServiceManager(services, true).AddService(typeof(IList), new ArrayList(), true);
+			Assert.IsType<ArrayList>(services.GetService(typeof(IList)));
 		}
 
 		[Fact]
@@ -104,6 +106,23 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 			pauses.Resume();
 			Assert.False(service.Check(this, PausePointKind.All, false));
 			Assert.Equal(PausePointKind.None, pauses.CurrentRequest);
+		}
+
+		[Fact]
+		public void AutoSuspendedThreadCountsAsHeldWithoutReachingAPausePoint()
+		{
+			PauseManager pauses = new PauseManager();
+			bool finish = false;
+			List<Exception> errors = new List<Exception>();
+			Thread busy = ExecutableTests.Start(() => { while (!Volatile.Read(ref finish)) Thread.Yield(); }, errors);
+			((IPauseService)pauses).RegisterThread(busy, true);
+
+			pauses.Pause();
+			Assert.True(pauses.IsPaused);
+
+			pauses.Resume();
+			Volatile.Write(ref finish, true);
+			Assert.True(busy.Join(5000));
 		}
 
 		[Fact]

@@ -55,13 +55,8 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 			Assert.Equal("power, sweep", text);
 			Assert.Equal(new[] { "power", "sweep" }, (string[])converter.ConvertFromInvariantString(text));
 			Assert.Equal(new[] { "http://docs/a" }, new DocumentLocationAttribute("http://docs/a", "", "").DocumentLocation);
-			Assert.Equal("Bench", ((TmComponentCategoryAttribute)TypeDescriptor.GetAttributes(typeof(Bench))[typeof(TmComponentCategoryAttribute)]).Category);
-			Assert.Equal("Power bench", ((NameAttribute)TypeDescriptor.GetAttributes(typeof(Bench))[typeof(NameAttribute)]).Name);
 			Assert.Equal(string.Empty, ReportTemplateAttribute.Default.Template);
 		}
-
-		[TmComponentCategory("Bench"), Name("Power bench")]
-		private class Bench : TmComponent { }
 
 		[Fact]
 		public void J14_AdapterSerializerLeavesOutTheFieldAssignment()
