@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using Agilent.TMFramework.ComponentModel;
 using Agilent.TMFramework.ComponentModel.Exceptions;
+using Agilent.TMFramework.ComponentModel.StateMachine;
 using Agilent.TMFramework.ComponentModel.Utility;
 using Xunit;
 
@@ -48,6 +49,16 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 		protected override void InitializeChildComponents() { Child = new Part(Components); }
 	}
 
+	// Its own states leave out the way from Assembled to Settingup.
+	public class Shelf : TmComponent
+	{
+		protected override void CreateAndAddStates(ref StateTable states)
+		{
+			base.CreateAndAddStates(ref states);
+			states[(int)TmComponentState.Assembled].RemoveTransition((int)TmComponentState.Settingup);
+		}
+	}
+
 	public class ComponentTests
 	{
 		[Fact]
@@ -64,6 +75,10 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 
 			Assert.Equal(new[] { "UnAssembled>Assembling", "Assembling>Assembled", "Assembled>Settingup", "Settingup>Setup",
 				"Setup>Cleaningup", "Cleaningup>Cleanedup", "Cleanedup>Clearing", "Clearing>Assembled" }, seen);
+
+			Shelf shelf = new Shelf();
+			shelf.Assemble();
+			Assert.Throws<InvalidStateTransitionException>(() => shelf.Setup());
 		}
 
 		[Fact]

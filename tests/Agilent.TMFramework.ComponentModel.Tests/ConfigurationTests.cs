@@ -31,6 +31,7 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 			Assert.Equal(3.5, ConfigurationData.GetData(part, "Bench.Gain", 0.0));
 			Assert.Equal(1.0, config.GetData(this, "Bench.Missing", 1.0));
 			Assert.Equal(3.5, config.ListData("Bench", false)["Bench.Gain"]);
+			Assert.Equal(new[] { "Default/Bench.Gain" }, config.ListData("Bench", true).Keys.Cast<string>().ToArray());
 		}
 
 		[Fact]

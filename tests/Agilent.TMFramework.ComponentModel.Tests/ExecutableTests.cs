@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Agilent.TMFramework.ComponentModel.Exceptions;
+using Agilent.TMFramework.ComponentModel.StateMachine;
 using Agilent.TMFramework.ComponentModel.Utility;
 using Xunit;
 
@@ -53,6 +54,16 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 		}
 	}
 
+	// Its own states leave out the way from Assembled to Settingup.
+	public class Drawer : Batch
+	{
+		protected override void CreateAndAddStates(ref StateTable states)
+		{
+			base.CreateAndAddStates(ref states);
+			states[(int)TmExecutableState.Assembled].RemoveTransition((int)TmExecutableState.Settingup);
+		}
+	}
+
 	[TmComponentCategory("NoErrorState")]
 	public class NoErrorStateBatch : Batch { }
 
@@ -97,6 +108,10 @@ namespace Agilent.TMFramework.ComponentModel.Tests
 			Assert.Equal(Outcome.Pass, batch.Outcome);
 			batch.ClearOutcome();
 			Assert.Equal(Outcome.NotRun, batch.Outcome);
+
+			Drawer drawer = new Drawer();
+			drawer.Assemble();
+			Assert.Throws<InvalidStateTransitionException>(() => drawer.Setup());
 		}
 
 		[Fact]

@@ -24,7 +24,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 		private PauseProvider m_pauseProvider;
 
-		private static StateTable m_executableStates = null;
+		private static System.Collections.Hashtable m_executableStates = new System.Collections.Hashtable();
 
 		private State m_stateBeforePausing;
 
@@ -153,10 +153,17 @@ namespace Agilent.TMFramework.ComponentModel
 		{
 			get
 			{
-                if( m_executableStates == null )
-                    CreateAndAddStates(ref m_executableStates);
+                lock( m_executableStates )
+                {
+                    StateTable states = (StateTable)m_executableStates[ GetType() ];
+                    if( states == null )
+                    {
+                        CreateAndAddStates(ref states);
+                        m_executableStates[ GetType() ] = states;
+                    }
 
-                return m_executableStates;
+                    return states;
+                }
 			}
 		}
 

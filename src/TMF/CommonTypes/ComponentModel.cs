@@ -811,12 +811,17 @@ namespace Agilent.TMFramework.ComponentModel
         {
             get
             {
-                if (m_tmComponentStates == null)
+                lock (m_tmComponentStates)
                 {
-                    CreateAndAddStates(ref m_tmComponentStates);
-                }
+                    StateTable states = (StateTable)m_tmComponentStates[GetType()];
+                    if (states == null)
+                    {
+                        CreateAndAddStates(ref states);
+                        m_tmComponentStates[GetType()] = states;
+                    }
 
-                return m_tmComponentStates;
+                    return states;
+                }
             }
         }
 
@@ -837,7 +842,7 @@ namespace Agilent.TMFramework.ComponentModel
             }
         }
 
-        private static StateTable m_tmComponentStates;
+        private static Hashtable m_tmComponentStates = new Hashtable();
         private PropertyInfo[] m_pIArray = null;
         private BindingFlags m_currentBindingFlags;
 

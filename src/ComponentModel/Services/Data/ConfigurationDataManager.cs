@@ -261,9 +261,13 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 
 				//the adapter will either list all or only requested section, maybe none
 				// the lm.Merge method will flatten the hierarchy (if there is one)
-				lm.Merge(adapter.ListData(adapterChildSectionName), adapterName);
+				// the manager needs to filter the results still (since the adapters don't filter the data),
+				// before the adapter name is put in front of the keys
+				ListMerger adapterList = new ListMerger();
+				adapterList.Merge(adapter.ListData(adapterChildSectionName), string.Empty);
+				lm.Merge(adapterList.GetList(sectionName), adapterName);
 			}
-			return lm.GetList(sectionName); // the manager needs to filter the results still (since the adapters don't filter the data)
+			return lm.GetList();
 		}
 
 		// save all adapters
