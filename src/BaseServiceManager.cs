@@ -168,7 +168,7 @@ namespace Agilent.TMFramework.ComponentModel
 		}
 		#endregion
 
-		#region To Be Reviewed
+		#region Component Designer generated code
 		private void InitializeComponent() 
 		{
 

@@ -307,7 +307,7 @@ namespace Agilent.TMFramework.ComponentModel
         {
             if (m_disposeCount > 0)
             {
-                throw new ObjectExposeException(SR.GetString("ObjectExposeException"));
+                throw new ObjectExposeException(SR.GetString(SR.ObjectExposeException));
             }
             //lookup the state
             State toState = ImplementedStates[toStateValue];
@@ -334,7 +334,7 @@ namespace Agilent.TMFramework.ComponentModel
             {
                 if (toState == null)
                 {
-                    throw new TmException(SR.GetString("CriticalStateMachineError"));
+                    throw new TmException(SR.GetString(SR.CriticalStateMachineError));
                 }
 
                 if ((!m_destinationStateSet) || (toState.Value == tmComponentState_Error))
@@ -363,7 +363,7 @@ namespace Agilent.TMFramework.ComponentModel
                 }
                 else
                 {
-                    throw new InvalidStateTransitionException(SR.GetString("InvalidStateTransitionException"));
+                    throw new InvalidStateTransitionException(SR.GetString(SR.InvalidStateTransitionException));
                 }
             }
         }
@@ -711,7 +711,7 @@ namespace Agilent.TMFramework.ComponentModel
             }
             catch (Exception e)
             {
-                throw new TmException(SR.GetString("CriticalStateMachineError"), e);
+                throw new TmException(SR.GetString(SR.CriticalStateMachineError), e);
             }
         }
         #region Component Designer generated code
@@ -843,51 +843,51 @@ namespace Agilent.TMFramework.ComponentModel
         }
 
         private static Hashtable m_tmComponentStates = new Hashtable();
-        private PropertyInfo[] m_pIArray = null;
+        private PropertyInfo[] m_propertyInfos = null;
         private BindingFlags m_currentBindingFlags;
 
         PropertyDescriptorCollection ITmRuntime.GetProperties(BindingFlags bindingFlags, Attribute[] filterAttributes)
         {
-            if ((m_pIArray == null) || (bindingFlags != m_currentBindingFlags))
+            if ((m_propertyInfos == null) || (bindingFlags != m_currentBindingFlags))
             {
                 if (bindingFlags.Equals(BindingFlags.Default))
                 {
                     bindingFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
                 }
                 m_currentBindingFlags = bindingFlags;
-                m_pIArray = this.GetType().GetProperties(m_currentBindingFlags);
+                m_propertyInfos = this.GetType().GetProperties(m_currentBindingFlags);
             }
-            PropertyDescriptorCollection ITmPropertyCollection = new PropertyDescriptorCollection(null);
-            PropertyDescriptor pD_current;
-            foreach (PropertyInfo pI_current in m_pIArray)
+            PropertyDescriptorCollection propertyCollection = new PropertyDescriptorCollection(null);
+            PropertyDescriptor propertyDescriptor;
+            foreach (PropertyInfo propertyInfo in m_propertyInfos)
             {
-                pD_current = TypeDescriptor.CreateProperty(this.GetType(), pI_current.Name, pI_current.PropertyType, null);
-                if (pD_current.Attributes.Contains(filterAttributes))
+                propertyDescriptor = TypeDescriptor.CreateProperty(this.GetType(), propertyInfo.Name, propertyInfo.PropertyType, null);
+                if (propertyDescriptor.Attributes.Contains(filterAttributes))
                 {
-                    ITmPropertyCollection.Add(pD_current);
+                    propertyCollection.Add(propertyDescriptor);
                 }
             }
-            return ITmPropertyCollection;
+            return propertyCollection;
         }
-        PropertyDescriptorCollection m_pDCollection = null;
+        PropertyDescriptorCollection m_runtimeProperties = null;
         PropertyDescriptorCollection ITmRuntime.GetProperties()
         {
-            if (m_pDCollection == null)
+            if (m_runtimeProperties == null)
             {
-                m_pDCollection = new PropertyDescriptorCollection(null);
-                PropertyInfo[] pI_array = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                m_runtimeProperties = new PropertyDescriptorCollection(null);
+                PropertyInfo[] propertyInfos = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 Attribute[] filterAttributes = new Attribute[] { new RuntimeBrowsableAttribute(true) };
-                foreach (PropertyInfo pI_current in pI_array)
+                foreach (PropertyInfo propertyInfo in propertyInfos)
                 {
 
-                    PropertyDescriptor pD_current = TypeDescriptor.CreateProperty(this.GetType(), pI_current.Name, pI_current.PropertyType, null);
-                    if (pD_current.Attributes.Contains(filterAttributes))
+                    PropertyDescriptor propertyDescriptor = TypeDescriptor.CreateProperty(this.GetType(), propertyInfo.Name, propertyInfo.PropertyType, null);
+                    if (propertyDescriptor.Attributes.Contains(filterAttributes))
                     {
-                        m_pDCollection.Add(pD_current);
+                        m_runtimeProperties.Add(propertyDescriptor);
                     }
                 }
             }
-            return m_pDCollection;
+            return m_runtimeProperties;
         }
         /// <summary>
         /// Fires when the state of the <see cref="TmComponent">TmComponent</see> changes and allows other agents or components to respond to this event.

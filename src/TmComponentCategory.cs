@@ -113,7 +113,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 				// Read TmComponentCategories class' constants
 				FieldInfo[] fldInfos = t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Static | BindingFlags.Public);
-				string[] cats = (string[])Array.CreateInstance(typeof(string), fldInfos.Length);
+				string[] cats = new string[fldInfos.Length];
 				for (int i = 0; i < fldInfos.Length; i++)
 					cats[i] = (string)fldInfos[i].GetValue(null);
 

@@ -126,7 +126,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 		/// <summary>
 		/// Whether to automically clean up this module and transition it to the
-		/// <see cref="State.Passive"/> state.  Not setting this property or setting it
+		/// <see cref="TmExecutableState.Cleanedup"/> state.  Not setting this property or setting it
 		/// to true will clean up this module automatically.  This property
 		/// is set to true by default.
 		/// </summary>
@@ -221,13 +221,11 @@ namespace Agilent.TMFramework.ComponentModel
 		public virtual void Run()
 		{
             bool intendedStop = false;
-            string sourceState;
             try
             {
 			    if( this.State == TmExecutableState.Pausing || this.State == TmExecutableState.Paused )
 			    {
-				    sourceState = SR.GetString("TransitionStateInvalid","Running",this.State.ToString());
-                    throw new InvalidStateTransitionException(sourceState);
+                    throw new InvalidStateTransitionException(SR.GetString(SR.TransitionStateInvalid,"Running",this.State.ToString()));
 			    }
 
                 #region Register Pause Interface
@@ -373,7 +371,7 @@ namespace Agilent.TMFramework.ComponentModel
             try
             {
                 if (DisposeCalled)
-                    throw new ObjectExposeException(SR.GetString("ObjectExposeException"));
+                    throw new ObjectExposeException(SR.GetString(SR.ObjectExposeException));
 
                 if (CurrentState.Value == (int)TmExecutableState.Paused ||
                     CurrentState.Value == (int)TmExecutableState.Pausing)
@@ -388,8 +386,7 @@ namespace Agilent.TMFramework.ComponentModel
                 }
                 else
                 {
-                    string sourceState = SR.GetString("TransitionStateInvalid", "Resume", CurrentState.Name);
-                    throw new InvalidStateTransitionException(sourceState);
+                    throw new InvalidStateTransitionException(SR.GetString(SR.TransitionStateInvalid, "Resume", CurrentState.Name));
                 }
             }
             catch(Exception e)
@@ -442,18 +439,18 @@ namespace Agilent.TMFramework.ComponentModel
                 states[(int)TmExecutableState.Cleanedup].AddTransitionState(new TransitionPath((int)TmExecutableState.Settingup, new string[] { "ClearOutcome" }, typeof(TmExecutable)));
                 states[(int)TmExecutableState.Cleanedup].AddTransitionState(new TransitionPath((int)TmExecutableState.Running, new string[] { "ClearOutcome", "Setup" }, typeof(TmExecutable)));
 
-                State oldState = states[(int)TmExecutableState.Running];
-                oldState.AddDirectTransition((int)TmExecutableState.Stopping);
-                oldState.AddDirectTransition((int)TmExecutableState.Stopped);
-                oldState.RemoveTransition((int)TmExecutableState.Running);
-                oldState.RemoveTransition((int)TmExecutableState.Cleaningup);
-                oldState.RemoveTransition((int)TmExecutableState.Disposing);
-                oldState.RemoveTransition((int)TmExecutableState.Settingup);
-                oldState.RemoveTransition((int)TmExecutableState.Setup);
+                State runningState = states[(int)TmExecutableState.Running];
+                runningState.AddDirectTransition((int)TmExecutableState.Stopping);
+                runningState.AddDirectTransition((int)TmExecutableState.Stopped);
+                runningState.RemoveTransition((int)TmExecutableState.Running);
+                runningState.RemoveTransition((int)TmExecutableState.Cleaningup);
+                runningState.RemoveTransition((int)TmExecutableState.Disposing);
+                runningState.RemoveTransition((int)TmExecutableState.Settingup);
+                runningState.RemoveTransition((int)TmExecutableState.Setup);
 
-                oldState.AddTransitionState(new TransitionPath((int)TmExecutableState.Setup, new string[] { "PublishResult" }, typeof(TmExecutable)));
+                runningState.AddTransitionState(new TransitionPath((int)TmExecutableState.Setup, new string[] { "PublishResult" }, typeof(TmExecutable)));
 
-                oldState.AddDirectTransition((int)TmExecutableState.Pausing);
+                runningState.AddDirectTransition((int)TmExecutableState.Pausing);
 
                 AddStatesToEnum(typeof(TmExecutableState), ref states);
                 AddMyStatesToBaseEnum(ref states);
@@ -464,7 +461,7 @@ namespace Agilent.TMFramework.ComponentModel
             }
             catch(Exception e)
             {
-                throw new TmException(SR.GetString("CriticalStateMachineError"),e);
+                throw new TmException(SR.GetString(SR.CriticalStateMachineError),e);
             }
 		}
 		#endregion
@@ -538,22 +535,22 @@ namespace Agilent.TMFramework.ComponentModel
 			// don't account for that.
             if (e is ThreadStateException || e is ThreadAbortException || e is AbortedException || e is StoppedException)
             {
-                if (State == TmExecutableState.Stopping && (int)m_stateBeforePausing.Value == (int)TmExecutableState.Settingup ||
+                if (State == TmExecutableState.Stopping && m_stateBeforePausing.Value == (int)TmExecutableState.Settingup ||
                     State == TmExecutableState.Settingup)
                 {
                     SetOutcome(Outcome.Abort);
                     Cleanup();
                     return false;
                 }
-                else if ((State == TmExecutableState.Stopping && (int)m_stateBeforePausing.Value == (int)TmExecutableState.Running) ||
+                else if ((State == TmExecutableState.Stopping && m_stateBeforePausing.Value == (int)TmExecutableState.Running) ||
                     State == TmExecutableState.Running)
                 {
                     SetOutcome(Outcome.Abort);
 
                     PublishResult();
-                    bool ar = AbortRequested;
+                    bool abortRequested = AbortRequested;
                     TransitionTo(TmExecutableState.Stopped);
-                    if (m_autoCleanup && !ar)
+                    if (m_autoCleanup && !abortRequested)
                         Cleanup();
                     return false;
                 }

@@ -60,9 +60,6 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 		/// <param name="context">The object on which the transition methods are invoked.</param>
 		public virtual void TransitionTo(State toState, object context)
 		{
-			Type contextType = context.GetType();
-			object[]	parameters;
-				
 			if (m_transitionToStates.ContainsKey(toState.Value))
 			{
 				TransitionPath newTransitions = m_transitionToStates[toState.Value] as TransitionPath;
@@ -70,8 +67,7 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 				{
 					try
 					{
-						parameters = null;
-						verb.Invoke(context, parameters);
+						verb.Invoke(context, null);
 					}
 					catch (Exception)
 					{
@@ -81,8 +77,7 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 			}
 			else
 			{
-				string errorMessage = SR.GetString("TransitionStateInvalid", toState.Name, this.Name);
-				throw new InvalidStateTransitionException(errorMessage);
+				throw new InvalidStateTransitionException(SR.GetString(SR.TransitionStateInvalid, toState.Name, this.Name));
 			}
 		}
 

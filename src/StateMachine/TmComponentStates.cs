@@ -257,10 +257,7 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 			m_name = SetupState.Name;
 		
 			AddDirectTransition((int)TmComponentState.Running);
-			int toStateValue = (int)TmComponentState.Clearing;
-			string[] methodNames = new string[] {"Cleanup"};
-			TransitionPath pathToAdd = new TransitionPath(toStateValue, methodNames, typeof(ITmComponent));
-			AddTransitionState(pathToAdd);
+			AddTransitionState(new TransitionPath((int)TmComponentState.Clearing, new string[] {"Cleanup"}, typeof(ITmComponent)));
 
 			AddCleanupToDisposeTransition();
 			
@@ -553,7 +550,7 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 			m_value = DisposingState.Value;  
 			m_name = DisposingState.Name; 
 		
-			AddDirectTransition((int)Value);
+			AddDirectTransition(Value);
 
 			InDefault=true;
 		}

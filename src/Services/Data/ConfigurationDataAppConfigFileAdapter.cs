@@ -21,10 +21,9 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 
 			//get data from appSettings
 			const string appSettingKey = "appSettings/";
-			const int appSettingKeyLen = 12;
 			if (key.StartsWith(appSettingKey))
 			{
-				key = key.Remove(0,appSettingKeyLen);
+				key = key.Remove(0,appSettingKey.Length);
 				try
 				{
 					AppSettingsReader appSettingReader = new AppSettingsReader();
@@ -47,11 +46,8 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			// get data from other sections.
 			ArrayList customSectionList = CustomSection(AppConfigFile);
 			string sectionKey = String.Empty;
-			string customSectionName;
-			foreach (object tmpCustomSectionName in customSectionList)
+			foreach (string customSectionName in customSectionList)
 			{
-				customSectionName = (string)tmpCustomSectionName;
-
 				// Since it is based on Agilent policy, it does not deal with the case of equal of two custom section name pattern.
 				if (key.StartsWith(customSectionName))
 				{
@@ -73,8 +69,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			// get the value from section object
 			if (sectionObj is NameValueCollection)
 			{
-				NameValueCollection obj = (NameValueCollection)sectionObj;
-				result = obj.Get(valueKey);
+				result = ((NameValueCollection)sectionObj).Get(valueKey);
 			}
 			else if (sectionObj is IDictionary)
 			{
@@ -99,7 +94,6 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		{
 			NameValueCollection tmpCollection = new NameValueCollection();
 			string prefString = string.Empty;
-			string AppConfigFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
 
 			if (File.Exists(AppConfigFile) == false)
 			{
@@ -177,10 +171,10 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 						}
 						break;
 					case "sectionGroup":
-						string gname = tr.GetAttribute("name");
-						if  (gname != null  &&  gname.Length > 0)
+						string groupName = tr.GetAttribute("name");
+						if  (groupName != null  &&  groupName.Length > 0)
 						{
-							sectionGroupName = sectionGroupName + gname + "/";
+							sectionGroupName = sectionGroupName + groupName + "/";
 						}
 						else
 						{
@@ -236,8 +230,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 				}
 				return;
 			}
-			XmlNode nextSNode = nodeChild.NextSibling;
-			OutputChild(nextSNode, ref dataList,ref CustomSectionNames,ref sectionGName);
+			OutputChild(nodeChild.NextSibling, ref dataList,ref CustomSectionNames,ref sectionGName);
 		}
 		private void AddAttribute( ref XmlTextReader tr,
 			ref NameValueCollection dataList,ref string sectionGName)
@@ -275,7 +268,6 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		private bool ExcludeNameCheck(
 			ref XmlNode xname, ref ArrayList CustomSectionNames)
 		{
-			string namestr;
 			string xnodeName = xname.Name;
 			//For Whitespace Similarity Bug :Eliminate WS and CR option of XmlNodeType
 			if (xname.NodeType.Equals(XmlNodeType.EndElement)||xname.NodeType.Equals(XmlNodeType.Comment))
@@ -283,19 +275,17 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			//If There is a subnode of CustomSection node in Configuration, return True
 			foreach(string name in CustomSectionNames)
 			{
-				namestr = name;
-
-				if ( namestr.StartsWith( xnodeName) )
+				if ( name.StartsWith( xnodeName) )
 				{
 					return true;
 				}
 			}
 
-			string[] danjungNames = new string[]{"appSettings","configSections"};
+			string[] excludedNames = new string[]{"appSettings","configSections"};
 
-			foreach (string danjungName in danjungNames )
+			foreach (string excludedName in excludedNames )
 			{
-				if (xnodeName.Equals(danjungName))
+				if (xnodeName.Equals(excludedName))
 					return true;
 			}
 

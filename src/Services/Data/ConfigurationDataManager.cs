@@ -212,8 +212,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		{
 			foreach (ConfigurationDataAdapter adapter in m_adapters)
 			{
-				object returnValue=null;
-                returnValue = adapter.GetData(key, type);
+				object returnValue = adapter.GetData(key, type);
 				if (returnValue!=null)
 				{
 					return returnValue;
@@ -225,14 +224,9 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		{
 			if (m_adapters[adapterName]==null)
 			{
-				string message = "ConfigAdapterNotSet";
-				object[] messageArgs = new object[1];
-				messageArgs[0] = adapterName;
-
-				throw new ComponentModel.Exceptions.ConfigurationDataAdapterNotSetException(SR.GetString(message,messageArgs));
+				throw new ConfigurationDataAdapterNotSetException(SR.GetString(SR.ConfigAdapterNotSet, adapterName));
 			}
-			object retObj = m_adapters[adapterName].GetData(key, type);
-			return retObj;
+			return m_adapters[adapterName].GetData(key, type);
 		}
 
 		public void SetData(object caller, string key, object valueOfKey)
@@ -243,11 +237,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		{
 			if (m_adapters[adapterName]==null)
 			{
-				string message = "ConfigAdapterNotSet";
-				object[] messageArgs = new object[1];
-				messageArgs[0] = adapterName;
-
-				throw new ComponentModel.Exceptions.ConfigurationDataAdapterNotSetException(SR.GetString(message,messageArgs));
+				throw new ConfigurationDataAdapterNotSetException(SR.GetString(SR.ConfigAdapterNotSet, adapterName));
 			}
 			m_adapters[adapterName].SetData(key, valueOfKey);
 		}

@@ -285,14 +285,12 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         {
             if (name == null || name.Length == 0)
             {
-                System.Exception ex = new System.Exception("Components must have a name");
-                throw ex;
+                throw new System.Exception("Components must have a name");
             }
 
             if (this.Container.Components[name] != null)
             {
-                System.Exception ex = new System.Exception("We already have an adapter named " + name);
-                throw ex;
+                throw new System.Exception("We already have an adapter named " + name);
             }
         }
 

@@ -62,9 +62,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         {
             CodeDomSerializer baseClassSerializer = mgr.GetSerializer(typeof(Component),typeof(CodeDomSerializer)) as CodeDomSerializer;
 
-            object result = baseClassSerializer.Deserialize(mgr,value);
-
-            return result;
+            return baseClassSerializer.Deserialize(mgr,value);
         }
     }
 }

@@ -37,9 +37,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
                 return this;
             }
 
-			IServiceProvider sp = (IServiceProvider)m_host;
-
-			return sp.GetService(service);
+			return ((IServiceProvider)m_host).GetService(service);
 		}
 
 		public IComponent Component 
@@ -68,9 +66,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 			{
 				if (value == null) 
 				{
-                    string argName = "Name";
-                    string argument = SR.GetString("ArgumentUnexpectedlyNull", argName);
-					throw new ArgumentException(argument);
+					throw new ArgumentException(SR.GetString(SR.ArgumentUnexpectedlyNull, "Name"));
 				}
 				if (value.Equals(m_name) == true)
 				{
@@ -106,8 +102,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 
 		object IDictionaryService.GetValue(object key) 
 		{
-			object value = m_dictionary[key];
-			return value;
+			return m_dictionary[key];
 		}
 				
 		void IDictionaryService.SetValue(object key, object value) 
