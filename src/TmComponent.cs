@@ -23,17 +23,17 @@ namespace Agilent.TMFramework.ComponentModel
     [ToolboxBitmapAttribute(typeof(TmComponent), "Common.TMComponent.bmp")]
     public class TmComponent : Component, ITmComponent, ITmRuntime
     {
-        private const int tmComponentState_Disposing = 50;
-        private const int tmComponentState_UnAssembled = 100;
-        private const int tmComponentState_Assembling = 200;
-        private const int tmComponentState_Clearing = 300;
-        private const int tmComponentState_Assembled = 400;
-        private const int tmComponentState_Cleanedup = 500;
-        private const int tmComponentState_Settingup = 600;
-        private const int tmComponentState_Setup = 700;
-        private const int tmComponentState_Cleaningup = 800;
-        private const int tmComponentState_Running = 900;
-        private const int tmComponentState_Error = 1000;
+        private const int tmComponentState_Disposing = (int)TmComponentState.Disposing;
+        private const int tmComponentState_UnAssembled = (int)TmComponentState.UnAssembled;
+        private const int tmComponentState_Assembling = (int)TmComponentState.Assembling;
+        private const int tmComponentState_Clearing = (int)TmComponentState.Clearing;
+        private const int tmComponentState_Assembled = (int)TmComponentState.Assembled;
+        private const int tmComponentState_Cleanedup = (int)TmComponentState.Cleanedup;
+        private const int tmComponentState_Settingup = (int)TmComponentState.Settingup;
+        private const int tmComponentState_Setup = (int)TmComponentState.Setup;
+        private const int tmComponentState_Cleaningup = (int)TmComponentState.Cleaningup;
+        private const int tmComponentState_Running = (int)TmComponentState.Running;
+        private const int tmComponentState_Error = (int)TmComponentState.Error;
 
         private State m_currentState;
         private State m_erroredState = null;

@@ -208,7 +208,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			}
 			
 			AddAttribute(ref nodeChild, ref dataList,ref sectionGName);
-			int LastIndexOfslash;
+			int lastIndexOfSlash;
 			if (nodeChild.NextSibling == null)
 			{
 				if (sectionGName.Equals(string.Empty))
@@ -219,10 +219,10 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 				{
 					sectionGName = sectionGName.Remove(sectionGName.Length-1,1);
 				}
-				LastIndexOfslash = sectionGName.LastIndexOf('/');
-				if (LastIndexOfslash >= 1)
+				lastIndexOfSlash = sectionGName.LastIndexOf('/');
+				if (lastIndexOfSlash >= 1)
 				{
-					sectionGName = sectionGName.Remove(LastIndexOfslash +1,(sectionGName.Length - LastIndexOfslash-1));
+					sectionGName = sectionGName.Remove(lastIndexOfSlash +1,(sectionGName.Length - lastIndexOfSlash-1));
 				}
 				else
 				{

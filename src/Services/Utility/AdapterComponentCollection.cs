@@ -69,11 +69,11 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
                 adapters.Add(this[i]);
             }
 
-            foreach (System.IDisposable iterator in adapters)
+            foreach (System.IDisposable adapter in adapters)
             {
-                if (iterator != null)
+                if (adapter != null)
                 {
-                    iterator.Dispose();
+                    adapter.Dispose();
                 }
             }
 
