@@ -17,7 +17,6 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		{
 			if (key.IndexOf('/')==-1) {return null;}
 			object result = null;
-			string sectionName = String.Empty;
 
 			//get data from appSettings
 			const string appSettingKey = "appSettings/";

@@ -271,12 +271,12 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 
             compPrefix = sb.ToString();
 
-            int num = 1;
-            string compName = compPrefix + num.ToString();
+            int number = 1;
+            string compName = compPrefix + number.ToString();
             while (this.Container.Components[compName] != null)
             {
-                num++;
-                compName = compPrefix + num.ToString();
+                number++;
+                compName = compPrefix + number.ToString();
             }
             return compName;
         }
