@@ -92,7 +92,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		public override object ListData(string sectionName)
 		{
 			NameValueCollection tmpCollection = new NameValueCollection();
-			string prefString = string.Empty;
+			string sectionGroupName = string.Empty;
 
 			if (File.Exists(AppConfigFile) == false)
 			{
@@ -106,7 +106,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			XmlNode tmpNode = document.DocumentElement.SelectSingleNode("//configuration").FirstChild;
 
 			// add non-custom config section data to namevalue collection
-			OutputChild(tmpNode,ref tmpCollection,ref customSectionNames,ref prefString);
+			OutputChild(tmpNode,ref tmpCollection,ref customSectionNames,ref sectionGroupName);
 
 			ListAll(tmpCollection,customSectionNames);
 
@@ -186,7 +186,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		}
 		private void OutputChild(
 			XmlNode nodeChild, ref NameValueCollection dataList,
-			ref ArrayList CustomSectionNames, ref string sectionGName)
+			ref ArrayList CustomSectionNames, ref string sectionGroupName)
 		{
 			// not output for comments and custorm made sections and
 			// "appSettings" and comment tag
@@ -196,45 +196,45 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 				// add to dataList elements without child elements
 				if (nodeChild.HasChildNodes==false)
 				{
-					dataList.Add(sectionGName + nodeChild.Name, nodeChild.Value);
+					dataList.Add(sectionGroupName + nodeChild.Name, nodeChild.Value);
 				}
 					// process child node( call this method recursive way )
 				else  
 				{
-					sectionGName = sectionGName + nodeChild.Name + "/";
-					OutputChild(nodeChild.FirstChild, ref dataList,ref CustomSectionNames,ref sectionGName);
+					sectionGroupName = sectionGroupName + nodeChild.Name + "/";
+					OutputChild(nodeChild.FirstChild, ref dataList,ref CustomSectionNames,ref sectionGroupName);
 				}
 			}
 			
-			AddAttribute(ref nodeChild, ref dataList,ref sectionGName);
+			AddAttribute(ref nodeChild, ref dataList,ref sectionGroupName);
 			int lastIndexOfSlash;
 			if (nodeChild.NextSibling == null)
 			{
-				if (sectionGName.Equals(string.Empty))
+				if (sectionGroupName.Equals(string.Empty))
 				{
 					return;
 				}
-				if (sectionGName[sectionGName.Length-1].Equals('/'))
+				if (sectionGroupName[sectionGroupName.Length-1].Equals('/'))
 				{
-					sectionGName = sectionGName.Remove(sectionGName.Length-1,1);
+					sectionGroupName = sectionGroupName.Remove(sectionGroupName.Length-1,1);
 				}
-				lastIndexOfSlash = sectionGName.LastIndexOf('/');
+				lastIndexOfSlash = sectionGroupName.LastIndexOf('/');
 				if (lastIndexOfSlash >= 1)
 				{
-					sectionGName = sectionGName.Remove(lastIndexOfSlash +1,(sectionGName.Length - lastIndexOfSlash-1));
+					sectionGroupName = sectionGroupName.Remove(lastIndexOfSlash +1,(sectionGroupName.Length - lastIndexOfSlash-1));
 				}
 				else
 				{
-					sectionGName =string.Empty;
+					sectionGroupName =string.Empty;
 				}
 				return;
 			}
-			OutputChild(nodeChild.NextSibling, ref dataList,ref CustomSectionNames,ref sectionGName);
+			OutputChild(nodeChild.NextSibling, ref dataList,ref CustomSectionNames,ref sectionGroupName);
 		}
 		private void AddAttribute( ref XmlTextReader tr,
-			ref NameValueCollection dataList,ref string sectionGName)
+			ref NameValueCollection dataList,ref string sectionGroupName)
 		{
-			string attriTarget = string.Concat(sectionGName , tr.GetAttribute("name"));
+			string attriTarget = string.Concat(sectionGroupName , tr.GetAttribute("name"));
 
 			if (tr.HasAttributes)
 			{
@@ -246,18 +246,18 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			}		
 		}
 		private void AddAttribute( ref XmlNode node,
-			ref NameValueCollection dataList,ref string sectionGName)
+			ref NameValueCollection dataList,ref string sectionGroupName)
 		{
 			if (node.Attributes == null)
 			{
 				return;
 			}
-			if (sectionGName.Equals(string.Empty))
+			if (sectionGroupName.Equals(string.Empty))
 			{
 				return;
 			}
 			XmlAttributeCollection attriCol = node.Attributes;
-			string attriTarget = string.Concat(sectionGName , node.Name);
+			string attriTarget = string.Concat(sectionGroupName , node.Name);
 
 			for (int i=0; i<attriCol.Count; i++)
 			{
