@@ -20,10 +20,10 @@ namespace Agilent.TMFramework.ComponentModel.Utility
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		/// <param name="reqType">Kind of Pause Completed. </param>
-		public PauseCompleteEventArgs(PausePointKind reqType)
+		/// <param name="completedRequest">Kind of Pause Completed. </param>
+		public PauseCompleteEventArgs(PausePointKind completedRequest)
 		{
-			this.m_completedRequest = reqType;
+			this.m_completedRequest = completedRequest;
 		}
 	}
 }
