@@ -91,28 +91,28 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		}
 		public override object ListData(string sectionName)
 		{
-			NameValueCollection tmpCollection = new NameValueCollection();
+			NameValueCollection result = new NameValueCollection();
 			string sectionGroupName = string.Empty;
 
 			if (File.Exists(AppConfigFile) == false)
 			{
-				return tmpCollection;
+				return result;
 			}
 			ArrayList customSectionNames = CustomSection(AppConfigFile);
 			XmlDocument document = new XmlDocument();
 			document.Load(AppConfigFile);
 			
 			// top level is configuration tag. third child is first tag
-			XmlNode tmpNode = document.DocumentElement.SelectSingleNode("//configuration").FirstChild;
+			XmlNode firstChild = document.DocumentElement.SelectSingleNode("//configuration").FirstChild;
 
 			// add non-custom config section data to namevalue collection
-			OutputChild(tmpNode,ref tmpCollection,ref customSectionNames,ref sectionGroupName);
+			OutputChild(firstChild,ref result,ref customSectionNames,ref sectionGroupName);
 
-			ListAll(tmpCollection,customSectionNames);
+			ListAll(result,customSectionNames);
 
-			ListFilter(tmpCollection,sectionName);
+			ListFilter(result,sectionName);
 			
-			return tmpCollection;
+			return result;
 		}
 
 		public override void SetData(string key, object valueOfKey)
