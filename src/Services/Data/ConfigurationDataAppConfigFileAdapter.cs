@@ -265,11 +265,11 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			}
 		}
 		private bool ExcludeNameCheck(
-			ref XmlNode xname, ref ArrayList CustomSectionNames)
+			ref XmlNode node, ref ArrayList CustomSectionNames)
 		{
-			string xnodeName = xname.Name;
+			string xnodeName = node.Name;
 			//For Whitespace Similarity Bug :Eliminate WS and CR option of XmlNodeType
-			if (xname.NodeType.Equals(XmlNodeType.EndElement)||xname.NodeType.Equals(XmlNodeType.Comment))
+			if (node.NodeType.Equals(XmlNodeType.EndElement)||node.NodeType.Equals(XmlNodeType.Comment))
 				return true;
 			//If There is a subnode of CustomSection node in Configuration, return True
 			foreach(string name in CustomSectionNames)
