@@ -267,14 +267,14 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		private bool ExcludeNameCheck(
 			ref XmlNode node, ref ArrayList CustomSectionNames)
 		{
-			string xnodeName = node.Name;
+			string nodeName = node.Name;
 			//For Whitespace Similarity Bug :Eliminate WS and CR option of XmlNodeType
 			if (node.NodeType.Equals(XmlNodeType.EndElement)||node.NodeType.Equals(XmlNodeType.Comment))
 				return true;
 			//If There is a subnode of CustomSection node in Configuration, return True
 			foreach(string name in CustomSectionNames)
 			{
-				if ( name.StartsWith( xnodeName) )
+				if ( name.StartsWith( nodeName) )
 				{
 					return true;
 				}
@@ -284,7 +284,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 
 			foreach (string excludedName in excludedNames )
 			{
-				if (xnodeName.Equals(excludedName))
+				if (nodeName.Equals(excludedName))
 					return true;
 			}
 
