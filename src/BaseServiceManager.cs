@@ -113,17 +113,17 @@ namespace Agilent.TMFramework.ComponentModel
 				return this;
 			}
 
-			object obj = ServiceContainer.GetService(serviceType);
-			if (obj == null && m_delayServiceCreation) 
+			object service = ServiceContainer.GetService(serviceType);
+			if (service == null && m_delayServiceCreation) 
 			{
 				CreateService(serviceType);
-				obj = ServiceContainer.GetService(serviceType);
+				service = ServiceContainer.GetService(serviceType);
 			}
-			if (obj == null) 
+			if (service == null) 
 			{
-				obj = base.GetService(serviceType);
+				service = base.GetService(serviceType);
 			}
-			return obj;
+			return service;
 		}
 		#endregion
 
