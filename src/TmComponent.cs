@@ -692,8 +692,8 @@ namespace Agilent.TMFramework.ComponentModel
                 states.Add(tmComponentState_Assembled, new AssembledState());
                 states.Add(tmComponentState_Settingup, new SettingupState());
                 states.Add(tmComponentState_Setup, new SetupState());
-                RunningState runningStateObj = new RunningState();
-                states.Add(tmComponentState_Running, runningStateObj);
+                RunningState runningState = new RunningState();
+                states.Add(tmComponentState_Running, runningState);
                 states.Add(tmComponentState_Cleaningup, new CleaningupState());
                 states.Add(tmComponentState_Cleanedup, new CleanedupState());
                 states.Add(tmComponentState_Error, new ErrorState());
@@ -701,10 +701,10 @@ namespace Agilent.TMFramework.ComponentModel
                 states.Add(tmComponentState_Disposing, new DisposingState());
 
                 //Add some valid transition paths.
-                runningStateObj.AddDirectTransition(tmComponentState_Running);
-                runningStateObj.AddCleanupToDisposeTransition();
-                runningStateObj.AddTransitionState(new TransitionPath(tmComponentState_Clearing, new string[] { "Cleanup" }, typeof(TmComponent)));
-                runningStateObj.AddTransitionState(new TransitionPath(tmComponentState_Settingup, new string[] { "Cleanup" }, typeof(TmComponent)));
+                runningState.AddDirectTransition(tmComponentState_Running);
+                runningState.AddCleanupToDisposeTransition();
+                runningState.AddTransitionState(new TransitionPath(tmComponentState_Clearing, new string[] { "Cleanup" }, typeof(TmComponent)));
+                runningState.AddTransitionState(new TransitionPath(tmComponentState_Settingup, new string[] { "Cleanup" }, typeof(TmComponent)));
 
                 //Now add the state information to the enumeration for TmComponentState
                 AddStatesToEnum(typeof(TmComponentState), ref states);
