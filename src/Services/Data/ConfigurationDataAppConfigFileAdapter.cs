@@ -59,20 +59,20 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			if (sectionKey.Length == 0){return null;}
 
 			// get the section object
-			object sectionObj= ConfigurationSettings.GetConfig(sectionKey);
-			if (sectionObj == null) {return null;}
+			object section = ConfigurationSettings.GetConfig(sectionKey);
+			if (section == null) {return null;}
 
 			// eliminate sectionkey from keyname.
 			string valueKey = key.Remove(0,(sectionKey.Length + 1));
 			
 			// get the value from section object
-			if (sectionObj is NameValueCollection)
+			if (section is NameValueCollection)
 			{
-				result = ((NameValueCollection)sectionObj).Get(valueKey);
+				result = ((NameValueCollection)section).Get(valueKey);
 			}
-			else if (sectionObj is IDictionary)
+			else if (section is IDictionary)
 			{
-				result = GetDictionaryValue((IDictionary)sectionObj, valueKey);
+				result = GetDictionaryValue((IDictionary)section, valueKey);
 			}
 
 
@@ -294,26 +294,26 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		private void ListAll( NameValueCollection result,
 			ArrayList customSectionNames )
 		{
-			object sectionObj;
+			object section;
 			NameValueCollection nameValueCollection = new NameValueCollection();
 			customSectionNames.Add("appSettings");
 
 			for (int i=0; i < customSectionNames.Count; i++)
 			{
-				sectionObj = ConfigurationSettings.GetConfig( (string)customSectionNames[i]);
-				if (sectionObj is NameValueCollection)
+				section = ConfigurationSettings.GetConfig( (string)customSectionNames[i]);
+				if (section is NameValueCollection)
 				{
-					nameValueCollection = (NameValueCollection)sectionObj;
+					nameValueCollection = (NameValueCollection)section;
 
 					for (int j=0; j < nameValueCollection.Count ; j++)
 					{
-						string namestr = customSectionNames[i]+"/" + nameValueCollection.GetKey(j);
-						result.Add(namestr, nameValueCollection.Get(j) );
+						string name = customSectionNames[i]+"/" + nameValueCollection.GetKey(j);
+						result.Add(name, nameValueCollection.Get(j) );
 					}
 				}
-				if (sectionObj is IDictionary)
+				if (section is IDictionary)
 				{
-					ListDictionary(result,(IDictionary)sectionObj, (string)customSectionNames[i]);
+					ListDictionary(result,(IDictionary)section, (string)customSectionNames[i]);
 				}
 			}
 			customSectionNames.Remove("appSettings");
