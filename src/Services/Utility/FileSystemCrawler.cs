@@ -1,5 +1,4 @@
 using System;
-using System.Configuration.Assemblies;
 using System.IO;
 
 namespace Agilent.TMFramework.ComponentModel.Services.Utility
