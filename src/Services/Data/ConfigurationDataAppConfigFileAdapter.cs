@@ -295,7 +295,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			ArrayList customSectionNames )
 		{
 			object section;
-			NameValueCollection nameValueCollection = new NameValueCollection();
+			NameValueCollection nameValueCollection;
 			customSectionNames.Add("appSettings");
 
 			for (int i=0; i < customSectionNames.Count; i++)
