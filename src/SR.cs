@@ -1,4 +1,3 @@
-using System;
 using System.Resources;
 
 namespace Agilent.TMFramework.ComponentModel
@@ -51,7 +50,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 			if (args != null && args.Length > 0)
 			{
-				text = string.Format((IFormatProvider)null, text, args);
+				text = string.Format(null, text, args);
 			}
 			return text;
 		}
