@@ -523,7 +523,7 @@ namespace Agilent.TMFramework.ComponentModel
 		{
 			// Re-throw the exception if the policy request is to do so.
 			if(e is InvalidStateTransitionException && 
-				(bool)(GetPolicy(ComponentCategory + ".ThrowOnInvalidTransition",true)))		
+				(bool)GetPolicy(ComponentCategory + ".ThrowOnInvalidTransition",true))		
 				return true;
 
 			SetOutcome(Outcome.Error);

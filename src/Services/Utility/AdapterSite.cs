@@ -68,7 +68,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 				{
 					throw new ArgumentException(SR.GetString(SR.ArgumentUnexpectedlyNull, "Name"));
 				}
-				if (value.Equals(m_name) == true)
+				if (value.Equals(m_name))
 				{
 					return;
 				}
