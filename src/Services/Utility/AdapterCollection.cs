@@ -216,13 +216,11 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 
             if (site != null && site.Container == this)
             {
-                if ((site as AdapterSite) != null)
+                if (site is AdapterSite)
                 {
                     System.ComponentModel.Design.ComponentEventArgs ce = new System.ComponentModel.Design.ComponentEventArgs(component);
 
-                    AdapterSite localSite = site as AdapterSite;
-
-                    sites.Remove(localSite.Name);
+                    sites.Remove(site.Name);
 
                     if (components != null)
                     {
