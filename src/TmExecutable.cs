@@ -229,7 +229,7 @@ namespace Agilent.TMFramework.ComponentModel
 			    }
 
                 #region Register Pause Interface
-                m_pauseProvider.ParentThread = System.Threading.Thread.CurrentThread;
+                m_pauseProvider.ParentThread = Thread.CurrentThread;
                 m_pauseProvider.RegisterThread(Thread.CurrentThread, false);
                 #endregion
 
@@ -633,7 +633,7 @@ namespace Agilent.TMFramework.ComponentModel
 			}
 			else if(e.State == TmExecutableState.Paused)
 			{
-                m_pauseProvider.ThreadAcknowledged(System.Threading.Thread.CurrentThread);
+                m_pauseProvider.ThreadAcknowledged(Thread.CurrentThread);
 			}
 			else if(e.State == TmExecutableState.Stopping &&
                 ((bool)GetPolicy(ComponentCategory + ".StopWithChild",false) || 
