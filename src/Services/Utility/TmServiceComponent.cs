@@ -1,24 +1,25 @@
 using System;
 using Agilent.TMFramework.ComponentModel.Utility;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 
 namespace Agilent.TMFramework.ComponentModel.Services.Utility
 {
 	[DesignerCategory("Code")]
 	public class TmServiceComponent : Component
 	{
-		private System.ComponentModel.Design.IServiceContainer m_serviceContainer;
+		private IServiceContainer m_serviceContainer;
 
 		public TmServiceComponent()
 		{
 		}
 
-		public TmServiceComponent(System.ComponentModel.Design.IServiceContainer serviceContainer) 
+		public TmServiceComponent(IServiceContainer serviceContainer) 
 		{
 			m_serviceContainer = serviceContainer;
 		}
 
-		protected System.ComponentModel.Design.IServiceContainer ServiceContainer
+		protected IServiceContainer ServiceContainer
 		{
 			get {return m_serviceContainer;}
 		}
