@@ -1,3 +1,4 @@
+using System.CodeDom;
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel;
 
@@ -17,7 +18,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         //
         // Returns:
         //     The statements that represent the serialized object.
-        public override object Serialize(System.ComponentModel.Design.Serialization.IDesignerSerializationManager mgr, object value)
+        public override object Serialize(IDesignerSerializationManager mgr, object value)
         {
             // We absolutely need this. Without it, the serializer will dis-associate
             // all code that references our AdapterHost as a field with its creation
@@ -26,18 +27,18 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
             //
             CodeDomSerializer baseClassSerializer = mgr.GetSerializer(typeof(Component),typeof(CodeDomSerializer)) as CodeDomSerializer;
 
-            System.CodeDom.CodeTypeDeclaration dummyClass = new System.CodeDom.CodeTypeDeclaration();
+            CodeTypeDeclaration dummyClass = new CodeTypeDeclaration();
             mgr.Context.Push(dummyClass);
-            System.CodeDom.CodeStatementCollection result = baseClassSerializer.Serialize(mgr, value) as System.CodeDom.CodeStatementCollection;
+            CodeStatementCollection result = baseClassSerializer.Serialize(mgr, value) as CodeStatementCollection;
             mgr.Context.Pop();
 
             // Emitting this statement causes any adapter to set a property on the AdapterHost. This
             // isn't necessary for us as the AdapterHost sets its own fields. This stops code
             // from being generated that sets the fields in InitializeComponents. 
-            foreach (System.CodeDom.CodeStatement statement in result)
+            foreach (CodeStatement statement in result)
             {
-                if (statement is System.CodeDom.CodeAssignStatement &&
-                    ((System.CodeDom.CodeAssignStatement)statement).Left is System.CodeDom.CodeFieldReferenceExpression)
+                if (statement is CodeAssignStatement &&
+                    ((CodeAssignStatement)statement).Left is CodeFieldReferenceExpression)
                 {
                     result.Remove(statement);
                     break;
@@ -58,7 +59,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         //
         // Returns:
         //     The deserialized object.
-        public override object Deserialize(System.ComponentModel.Design.Serialization.IDesignerSerializationManager mgr, object value)
+        public override object Deserialize(IDesignerSerializationManager mgr, object value)
         {
             CodeDomSerializer baseClassSerializer = mgr.GetSerializer(typeof(Component),typeof(CodeDomSerializer)) as CodeDomSerializer;
 
