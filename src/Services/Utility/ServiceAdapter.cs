@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 
 namespace Agilent.TMFramework.ComponentModel.Services.Utility
@@ -9,7 +10,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 		public ServiceAdapter() : base()
 		{
 		}
-		public ServiceAdapter(System.ComponentModel.Design.IServiceContainer serviceContainer) : base(serviceContainer)
+		public ServiceAdapter(IServiceContainer serviceContainer) : base(serviceContainer)
 		{
 		}
 
