@@ -224,7 +224,7 @@ namespace Agilent.TMFramework.ComponentModel
 		protected class FrameworkItemTypeConverter : ExpandableObjectConverter
 		{
 			/// Convert to string
-			public override Object ConvertTo (ITypeDescriptorContext context, System.Globalization.CultureInfo culture, Object value, Type destinationType) 
+			public override Object ConvertTo (ITypeDescriptorContext context, CultureInfo culture, Object value, Type destinationType) 
 			{
 				if (destinationType == typeof(string)) 
 				{
