@@ -77,7 +77,7 @@ namespace Agilent.TMFramework.ComponentModel
 		/// <param name="key">The key by which the information is retrieved</param>
 		/// <param name="type">The type of the configuration data.</param>
 		/// <returns>Object value.</returns>
-		public static object GetData(object caller, string key, System.Type type)
+		public static object GetData(object caller, string key, Type type)
 		{
 			lock(m_synchLock)
 			{
@@ -87,9 +87,9 @@ namespace Agilent.TMFramework.ComponentModel
 					{
 						return service.GetData(caller, key, type);
 					}
-					catch (System.Exception ex)
+					catch (Exception ex)
 					{
-						System.Diagnostics.Trace.WriteLine("ConfigurationData.GetValue exception: " + ex.Message);
+						Trace.WriteLine("ConfigurationData.GetValue exception: " + ex.Message);
 						return null;
 					}
 

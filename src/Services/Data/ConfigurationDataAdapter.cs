@@ -10,7 +10,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		// params
 		// 1) key
 		// 2) type
-		public abstract object GetData(string key, System.Type type);
+		public abstract object GetData(string key, Type type);
 		
 		// params
 		// 1) section name

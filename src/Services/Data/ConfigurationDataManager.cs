@@ -307,7 +307,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			// params
 			// 1) key
 			// 2) type
-			public override object GetData(string key, System.Type type)
+			public override object GetData(string key, Type type)
 			{
 				return m_data[key];
 			}
