@@ -66,7 +66,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         private bool ProcessDirectory(string dirName, string[] extensions, CrawlerCallBack callback)
         {
             DirectoryInfo dirInfo;
-            if (System.IO.Directory.Exists(dirName) == false)
+            if (Directory.Exists(dirName) == false)
             {
                 return true;
             }
@@ -94,7 +94,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
             foreach (string extString in extensions)
             {
                 FileInfo[] files = dirInfo.GetFiles("*" + extString);
-                System.Array.Sort(files, new FileInfoWriteTimeComparer());
+                Array.Sort(files, new FileInfoWriteTimeComparer());
                 if (files != null)
                 {
                     foreach (FileInfo fi in files)
