@@ -399,7 +399,7 @@ namespace Agilent.TMFramework.ComponentModel
                 return true;
             }
 
-            if (e is System.Threading.ThreadStateException || e is ThreadAbortException || e is AbortedException || e is StoppedException)
+            if (e is ThreadStateException || e is ThreadAbortException || e is AbortedException || e is StoppedException)
             {
 
                 if (State == TmComponentState.Settingup)

@@ -117,7 +117,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 
 		public override void SetData(string key, object valueOfKey)
 		{
-			throw new System.InvalidOperationException("This adapter does not support writing to application configuration file.");
+			throw new InvalidOperationException("This adapter does not support writing to application configuration file.");
 		}
 		public override void Flush() {}
 		public override void Refresh() {}
