@@ -8,7 +8,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
     ]
     public class AdapterCollection : MarshalByRefObject, IContainer, System.Collections.IEnumerable, IServiceProvider
     {
-        public class AdapterCollectionChangedEventArgs : System.EventArgs
+        public class AdapterCollectionChangedEventArgs : EventArgs
         {
             public AdapterCollectionChangedEventArgs(ServiceAdapter adapter)
             {
@@ -34,9 +34,9 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         private AdapterComponentCollection components;
         private System.Collections.Hashtable sites;
 
-        private System.IServiceProvider m_provider;
+        private IServiceProvider m_provider;
 
-        protected AdapterCollection(System.IServiceProvider serviceProvider)
+        protected AdapterCollection(IServiceProvider serviceProvider)
         {
             sites = new System.Collections.Hashtable();
             components = new AdapterComponentCollection(this);
@@ -166,12 +166,12 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
             }
         }
 
-        void System.ComponentModel.IContainer.Add(System.ComponentModel.IComponent component)
+        void System.ComponentModel.IContainer.Add(IComponent component)
         {
             Container.Add(component, null);
         }
 
-        void System.ComponentModel.IContainer.Add(System.ComponentModel.IComponent component, string name)
+        void System.ComponentModel.IContainer.Add(IComponent component, string name)
         {
             if (component == null)
             {
@@ -283,12 +283,12 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         {
             if (name == null || name.Length == 0)
             {
-                throw new System.Exception("Components must have a name");
+                throw new Exception("Components must have a name");
             }
 
             if (this.Container.Components[name] != null)
             {
-                throw new System.Exception("We already have an adapter named " + name);
+                throw new Exception("We already have an adapter named " + name);
             }
         }
 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace Agilent.TMFramework.ComponentModel.Services.Utility
 {
-	internal class AdapterComponentCollection : System.ComponentModel.ComponentCollection
+	internal class AdapterComponentCollection : ComponentCollection
 	{
         private AdapterCollection host;
 
@@ -69,7 +69,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
                 adapters.Add(this[i]);
             }
 
-            foreach (System.IDisposable adapter in adapters)
+            foreach (IDisposable adapter in adapters)
             {
                 if (adapter != null)
                 {
