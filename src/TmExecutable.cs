@@ -35,14 +35,14 @@ namespace Agilent.TMFramework.ComponentModel
 		/// Constructor for use by the forms designer. User code should not call this constructor.
 		public TmExecutable(IContainer container) : base(container)
 		{
-			m_pauseProvider = new PauseProvider(this,(IPauseService)(base.GetService(typeof(IPauseService))));
+			m_pauseProvider = new PauseProvider(this,(IPauseService)base.GetService(typeof(IPauseService)));
 			m_pauseProvider.PauseCompleted += new PauseCompleteEventHandler(PauseCompleted);
 		}
 
         /// Constructor for use by user explicitly.
         public TmExecutable()
 		{
-			m_pauseProvider = new PauseProvider(this,(IPauseService)(base.GetService(typeof(IPauseService))));
+			m_pauseProvider = new PauseProvider(this,(IPauseService)base.GetService(typeof(IPauseService)));
 			m_pauseProvider.PauseCompleted += new PauseCompleteEventHandler(PauseCompleted);
 		}
 
