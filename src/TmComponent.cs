@@ -311,7 +311,7 @@ namespace Agilent.TMFramework.ComponentModel
             }
             //lookup the state
             State toState = ImplementedStates[toStateValue];
-            State fromState = null;
+            State fromState;
 
             if (allowAsynchronous)
             {
