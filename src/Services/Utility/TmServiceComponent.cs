@@ -59,7 +59,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 		protected object GetPolicy(object component, string policyName, object defaultValue) 
 		{
 			IComponent comp = component as IComponent;
-			IConfigurationDataService cds = null;
+			IConfigurationDataService cds;
 			if (comp!=null && comp.Site != null)
 			{
 				cds = (IConfigurationDataService)comp.Site.GetService(typeof(IConfigurationDataService));
