@@ -20,7 +20,7 @@ namespace Agilent.TMFramework.ComponentModel
 	    }
 
 	    /// <summary>
-        /// Constructor for a TmContainer with a servicerprovider.
+        /// Constructor for a TmContainer with a service provider.
 	    /// </summary>
 	    public TmContainer(IServiceProvider serviceProvider) : base()
 	    {
