@@ -230,7 +230,7 @@ namespace Agilent.TMFramework.ComponentModel
         /// <summary>
         /// Fires the <see cref="ChildStateChanged">ChildStateChanged</see> event.
         /// </summary>
-        /// <param name="e">The <see cref="TmChildStateChangeEventArgs">TmChildStateChangeEventArgs</see> common to all TM components that hold state information about the state change. This is passed to any listeners registed with the <see cref="ChildStateChanged">ChildStateChanged</see> event, which can then use it to assess the state change.</param>
+        /// <param name="e">The <see cref="TmChildStateChangeEventArgs">TmChildStateChangeEventArgs</see> common to all TM components that hold state information about the state change. This is passed to any listeners registered with the <see cref="ChildStateChanged">ChildStateChanged</see> event, which can then use it to assess the state change.</param>
         protected virtual void OnChildStateChangeEvent(TmChildStateChangeEventArgs e)
         {
             if (mevent_ChildStateChanged != null)
@@ -779,7 +779,7 @@ namespace Agilent.TMFramework.ComponentModel
         }
 
         /// <summary>
-        /// Provides a string name property identified in TM packaging applications as the Locator. The Locator property identifes a single instrument agent to the user of the instrument agent.
+        /// Provides a string name property identified in TM packaging applications as the Locator. The Locator property identifies a single instrument agent to the user of the instrument agent.
         /// </summary>
         [Browsable(false)]
         [Description("Identifies the location of this component instance in its component hierarchy.")]
