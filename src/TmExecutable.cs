@@ -125,7 +125,7 @@ namespace Agilent.TMFramework.ComponentModel
 		}
 
 		/// <summary>
-		/// Whether to automically clean up this module and transition it to the
+		/// Whether to automatically clean up this module and transition it to the
 		/// <see cref="TmExecutableState.Cleanedup"/> state.  Not setting this property or setting it
 		/// to true will clean up this module automatically.  This property
 		/// is set to true by default.
@@ -401,7 +401,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 		#region Methods to Override in Derived Class
 		/// <summary>
-		/// This method is called after the default things have happened such as transistioning the
+		/// This method is called after the default things have happened such as transitioning the
 		/// state to <see cref="State.Running"/>.
 		/// This method runs code to perform the module execution.
 		/// </summary>
@@ -531,7 +531,7 @@ namespace Agilent.TMFramework.ComponentModel
 			// if abort or stop occurred during main run then control the outcome behind the scenes, otherwise
 			// go ahead and invoke base exception handling.  All bets are off if they call setup or cleanup
 			// themselves (they should never have to do this).  The default is to attempt to publish results
-			// and then transistion to stopped, but in the process the data could get flushed anyway, we
+			// and then transition to stopped, but in the process the data could get flushed anyway, we
 			// don't account for that.
             if (e is ThreadStateException || e is ThreadAbortException || e is AbortedException || e is StoppedException)
             {
@@ -621,7 +621,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 		/*
 		 * This works for exception propagation when sub-modules need to stop/abort etc.  The sub-modules
-		 * will have to set them selves to stop or abort etc becuase the thread properties that indicate
+		 * will have to set them selves to stop or abort etc because the thread properties that indicate
 		 * cancel requests only propagate per-thread (threadstatic class members).  This message gets delivered
 		 * on the sub-module main thread.
 		*/
