@@ -89,7 +89,7 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 		/// <param name="toStatePath">the path object added</param>
 		virtual protected void OnTransitionAdd(TransitionPath toStatePath)
 		{
-			InDefault = false; // trys to capture a overrriden transition path.
+			InDefault = false; // tries to capture an overridden transition path.
 		}
 		
 		/// <summary>

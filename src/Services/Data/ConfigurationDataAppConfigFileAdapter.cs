@@ -35,7 +35,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 				return result;
 			}
 
-			// When there is no cunstom config file, returns null.
+			// When there is no custom config file, returns null.
 			if (File.Exists(AppConfigFile) == false)
 			{
 				return null;
@@ -188,7 +188,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			XmlNode nodeChild, ref NameValueCollection dataList,
 			ref ArrayList CustomSectionNames, ref string sectionGroupName)
 		{
-			// not output for comments and custorm made sections and
+			// not output for comments and custom made sections and
 			// "appSettings" and comment tag
 			// elements which have no child or have inner value( texts ) can output
 			if (!ExcludeNameCheck(ref nodeChild, ref CustomSectionNames))

@@ -5,7 +5,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
 {
 	#region FileSystemCrawler
     /// <summary>
-    /// FileSystemCrawler is basic utility used to crawl throught the directorys
+    /// FileSystemCrawler is basic utility used to crawl through the directories
     /// and subdirectories.
     /// </summary>
     public class FileSystemCrawler
