@@ -38,7 +38,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			/// 	Add an adapter to the collection with a desired name
 			/// </summary>
 			/// <param name="adapter">
-			/// 	The adapter to add the the collection
+			/// 	The adapter to add to the collection
 			/// </param>
 			/// <param name="name">
 			/// 	The name of the adapter as a key in the collection
@@ -190,7 +190,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 		#endregion constructors
 
 		#region TM Framework Methods
-		// Get the first occurance of data, and return that.
+		// Get the first occurrence of data, and return that.
 		public object GetData(object caller, string key, object defaultValue)
 		{
 			object retVal;
