@@ -59,7 +59,7 @@ namespace Agilent.TMFramework.ComponentModel
 
 
 		/// <summary>
-		/// This is the SRE service that provides configuration information via a variety adapters
+		/// This is the SRE service that provides configuration information via a variety of adapters
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		[TypeConverter(typeof(FrameworkItemTypeConverter))]

@@ -83,7 +83,7 @@ namespace Agilent.TMFramework.ComponentModel.StateMachine
 
 						
 		/// <summary>
-		/// When an item is added to the transition paths.  This is where to check if overriden transition path is overridden, and let the 
+		/// When an item is added to the transition paths.  This is where to check if the default transition path is overridden, and let the 
 		/// State know 
 		/// </summary>
 		/// <param name="toStatePath">the path object added</param>
