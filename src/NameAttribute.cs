@@ -30,7 +30,7 @@ namespace Agilent.TMFramework.ComponentModel
 		}
 
 		/// <summary>
-		/// Determines if out attribute is default, if it's empty, then it's default.
+		/// Determines if our attribute is default, if it's empty, then it's default.
 		/// </summary>
 		/// <returns></returns>
 		public override bool IsDefaultAttribute()

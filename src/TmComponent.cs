@@ -183,7 +183,7 @@ namespace Agilent.TMFramework.ComponentModel
         /// <summary>
         /// Provides a high-level method that can be used to handle the child component firing <see cref="TmComponentStateChangeEventHandler">TmComponentStateChangeEventHandler</see>.
         /// </summary>
-        /// <param name="sender">The <see cref="Object">Object</see> that was interogated for the new event string and is passed onto the <see cref="TmChildStateChangeEventHandler">TmChildStateChangeEventHandler</see>.</param>
+        /// <param name="sender">The <see cref="Object">Object</see> that was interrogated for the new event string and is passed onto the <see cref="TmChildStateChangeEventHandler">TmChildStateChangeEventHandler</see>.</param>
         /// <param name="e">The <see cref="TmComponentStateChangeEventArgs">TmComponentStateChangeEventArgs</see> that holds information about the interrogated event and is passed onto the <see cref="TmChildStateChangeEventHandler">TmChildStateChangeEventHandler</see>. </param>
         protected virtual void TmChildEventListener(object sender, TmChildStateChangeEventArgs e)
         {
@@ -519,7 +519,7 @@ namespace Agilent.TMFramework.ComponentModel
         }
 
         /// <summary>
-        /// This method is provided for script-editing environments like the.NET Framework Forms Designer, so that the editing environment can mangage the set of child components at designer-time, then add the children back into the collection at runtime.
+        /// This method is provided for script-editing environments like the .NET Framework Forms Designer, so that the editing environment can manage the set of child components at designer-time, then add the children back into the collection at runtime.
         /// </summary>
         /// <remarks>
         /// <para>The environment, the .NET Framework Forms Designer, provides the code for this method therefore, you need not add any code to this method. However, if you wanted to add child components to a TM component through code 

@@ -36,7 +36,7 @@ namespace Agilent.TMFramework.ComponentModel
 			set{m_category = value;}
 		}
 		/// <summary>
-		/// Determines if out attribute is default, if it's empty, then it's default.
+		/// Determines if our attribute is default, if it's empty, then it's default.
 		/// </summary>
 		/// <returns></returns>
 		public override bool IsDefaultAttribute()
