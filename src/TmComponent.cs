@@ -519,7 +519,7 @@ namespace Agilent.TMFramework.ComponentModel
         }
 
         /// <summary>
-        /// This method is provided for script-editing environments like the .NET Framework Forms Designer, so that the editing environment can manage the set of child components at designer-time, then add the children back into the collection at runtime.
+        /// This method is provided for script-editing environments like the .NET Framework Forms Designer, so that the editing environment can manage the set of child components at design time, then add the children back into the collection at runtime.
         /// </summary>
         /// <remarks>
         /// <para>The environment, the .NET Framework Forms Designer, provides the code for this method therefore, you need not add any code to this method. However, if you wanted to add child components to a TM component through code 
@@ -677,7 +677,7 @@ namespace Agilent.TMFramework.ComponentModel
 
         /// <summary>
         /// This method is used to create and add the proper states needed to define the component. This is a protected virtual method and 
-        /// should be fully understood before over-riding this method.  Also, it may be confusing for others using such components with 
+        /// should be fully understood before overriding this method.  Also, it may be confusing for others using such components with 
         /// this code previously implemented.
         /// </summary>
         protected virtual void CreateAndAddStates(ref StateTable states)

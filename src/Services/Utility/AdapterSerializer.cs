@@ -20,7 +20,7 @@ namespace Agilent.TMFramework.ComponentModel.Services.Utility
         //     The statements that represent the serialized object.
         public override object Serialize(IDesignerSerializationManager mgr, object value)
         {
-            // We absolutely need this. Without it, the serializer will dis-associate
+            // We absolutely need this. Without it, the serializer will disassociate
             // all code that references our AdapterHost as a field with its creation
             // statement. This isn't necessary for us because the AdapterHost will
             // set its own fields.
