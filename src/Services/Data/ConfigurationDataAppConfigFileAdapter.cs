@@ -268,10 +268,10 @@ namespace Agilent.TMFramework.ComponentModel.Services.Data
 			ref XmlNode node, ref ArrayList CustomSectionNames)
 		{
 			string nodeName = node.Name;
-			//For Whitespace Similarity Bug :Eliminate WS and CR option of XmlNodeType
+			//For Whitespace Similarity Bug: eliminate WS and CR option of XmlNodeType
 			if (node.NodeType.Equals(XmlNodeType.EndElement)||node.NodeType.Equals(XmlNodeType.Comment))
 				return true;
-			//If There is a subnode of CustomSection node in Configuration, return True
+			//If there is a subnode of CustomSection node in Configuration, return true
 			foreach(string name in CustomSectionNames)
 			{
 				if ( name.StartsWith( nodeName) )
