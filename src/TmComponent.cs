@@ -583,7 +583,7 @@ namespace Agilent.TMFramework.ComponentModel
         /// <para>You can add other code to transition guard on the transition from <see cref="TmComponentState.Clearing"/> to <see cref="TmComponentState.Assembled"/> or <see cref="TmComponentState.Unassembled"/>; however, a call to 
         /// the base implementation must be the first line of code in your implementation if you override this method. This allows the base to transition to the correct intermediate 
         /// state before your code is called, and allows your component to determine where to transition to <see cref="TmComponentState.Assembled"/> or <see cref="TmComponentState.Unassembled"/>. The transition determination is based on the component's error state.</para>        
-        /// <para>Depending on whether the component error state is in the there is a difference in the way the component's child components execute this method. If the component was in the error state then the child components will be disposed and 
+        /// <para>Depending on whether the component is in the error state there is a difference in the way the component's child components execute this method. If the component was in the error state then the child components will be disposed and 
         /// the child collection will be cleared to maintain the normal component state model. If not, then the child components will not be disposed since they (should) not have errors.</para>
         /// </remarks>        
         protected virtual void UserClear(bool toUnassembled)
