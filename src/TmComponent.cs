@@ -523,7 +523,7 @@ namespace Agilent.TMFramework.ComponentModel
         /// </summary>
         /// <remarks>
         /// <para>The environment, the .NET Framework Forms Designer, provides the code for this method therefore, you need not add any code to this method. However, if you wanted to add child components to a TM component through code 
-        /// then invoke the (c#: Add/VB: Add) method on the <see cref="TmComponentHelper.Components">Components</see>component property.</para>
+        /// then invoke the (c#: Add/VB: Add) method on the <see cref="TmComponentHelper.Components">Components</see> component property.</para>
         /// </remarks>
         protected virtual void InitializeChildComponents()
         {
@@ -582,7 +582,7 @@ namespace Agilent.TMFramework.ComponentModel
         /// <remarks>
         /// <para>You can add other code to transition guard on the transition from <see cref="TmComponentState.Clearing"/> to <see cref="TmComponentState.Assembled"/> or <see cref="TmComponentState.Unassembled"/>; however, a call to 
         /// the base implementation must be the first line of code in your implementation if you override this method. This allows the base to transition to the correct intermediate 
-        /// state before your code is called, and allows your component to determine where to transition to <see cref="TmComponentState.Assembled"/> or <see cref="TmComponentState.Unassembled"/>. The transition determination is based on the component's error state.</para>        
+        /// state before your code is called, and allows your component to determine whether to transition to <see cref="TmComponentState.Assembled"/> or <see cref="TmComponentState.Unassembled"/>. The transition determination is based on the component's error state.</para>        
         /// <para>Depending on whether the component is in the error state there is a difference in the way the component's child components execute this method. If the component was in the error state then the child components will be disposed and 
         /// the child collection will be cleared to maintain the normal component state model. If not, then the child components will not be disposed since they (should) not have errors.</para>
         /// </remarks>        
@@ -990,7 +990,7 @@ namespace Agilent.TMFramework.ComponentModel
         /// Provides the transition from the <see cref="TmComponentState.Setup">Setup</see> to the <see cref="TmComponentState.Cleanedup">Cleanedup</see> state.
         /// </summary>
         /// <remarks>
-        /// <para>Invoke this method to release all System and Instrumentation resources associated with starting some form of process such as playback.Invoke this to stop some running component.</para>
+        /// <para>Invoke this method to release all System and Instrumentation resources associated with starting some form of process such as playback. Invoke this to stop some running component.</para>
         /// </remarks>
         public void Cleanup()
         {
