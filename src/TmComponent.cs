@@ -191,7 +191,7 @@ namespace Agilent.TMFramework.ComponentModel
         }
 
         /// <summary>
-        /// Provides a method that can be used to handle the child component firing the <see cref="TmComponentHelper">NET ComponentStateChangeEvent</see>, which is in turn listened to by the <see cref="TmComponentChildEventListener">TmChildEventListener</see>.
+        /// Provides a method that can be used to handle the child component firing the <see cref="TmComponentHelper">NET ComponentStateChangeEvent</see>, which is in turn listened to by the <see cref="TmComponentChildEventListener">TmComponentChildEventListener</see>.
         /// </summary>
         /// <param name="sender">The Object that was sender on the child component</param>
         /// <param name="e">The TmComponentStateChangeEventArgs that hold information about the ComponentStateChangeEvent on the child component.</param>
