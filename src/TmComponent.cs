@@ -201,7 +201,7 @@ namespace Agilent.TMFramework.ComponentModel
         }
 
         /// <summary>
-        /// Provides a simplified method that can be used to handle the child component firing the TmExecutableStateChangeEvent, which is in turn listened to by the TmComponentChildEventListener.
+        /// Provides a simplified method that can be used to handle the child component firing the TmExecutableStateChangeEvent, which is in turn listened to by the TmExecutableChildEventListener.
         /// </summary>
         /// <param name="sender">The Object that was sender on the child component</param>
         /// <param name="e">The TmExecutableStateChangeEventArgs that hold information about the TmExecutableStateChangeEvent on the child component.</param>
